@@ -376,13 +376,15 @@ namespace COIClient
 
         private void derivedTree_DoubleClick(object sender, EventArgs e)
         {
-            if (derivedTree.SelectedNode == null)
+            var addon = derivedTree.SelectedNode == null ? null : derivedTree.SelectedNode.Tag as Addon;
+            if (addon == null)
             {
                 return;
             }
-            // Node tags are cast to Addon. The explicit call below refreshes the tree even when
-            // the index did not change and no event fired.
-            revComboBox.SelectedIndex = database.RevisionCount - 1 - ((Addon)derivedTree.SelectedNode.Tag).RevisionIndex;
+            // Only an add-on node selects a revision; others, such as the unknown root, do nothing.
+            // The explicit call below refreshes the tree even when the index did not change and no
+            // event fired.
+            revComboBox.SelectedIndex = database.RevisionCount - 1 - addon.RevisionIndex;
             RevisionComboBox_SelectedIndexChanged(sender, e);
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Aga.Controls.Tree;
 using Xunit;
@@ -34,6 +35,13 @@ namespace COIClient.Tests
 		private void Select(int revisionIndex)
 		{
 			Find<ComboBox>("revComboBox").SelectedIndex = database.RevisionCount - 1 - revisionIndex;
+		}
+
+		private void DoubleClickRow(int row)
+		{
+			var tree = Find<TreeViewAdv>("derivedTree");
+			tree.SelectedNode = (TreeNodeAdv)tree.Items[row].Tag;
+			typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { EventArgs.Empty });
 		}
 
 		[Fact]
@@ -94,6 +102,21 @@ namespace COIClient.Tests
 			Assert.Equal(DialogResult.Retry, form.DialogResult);
 			Assert.Equal(FormResult.Log, form.Result);
 			Assert.Equal(1, form.SelectedRevisionIndex);
+		}
+
+		[Fact]
+		public void DoubleClickSelectsAnAddonsRevisionOnly()
+		{
+			form.Show();
+			Select(0);
+
+			DoubleClickRow(0);
+			Assert.Same(database[0], form.Revision);
+			Assert.Equal(5, Rows().Length);
+
+			DoubleClickRow(3);
+			Assert.Same(database[2], form.Revision);
+			Assert.Equal(new[] { "Beta", "Gamma" }, Rows());
 		}
 	}
 }
