@@ -74,8 +74,12 @@ namespace COIClient
 			}
 			set
 			{
-				// The flag is set before recursing; without that, a cycle of dependencies would
-				// recurse without end.
+				// An add-on already in the state stops the spread, so a cycle of dependencies ends.
+				if(this.isActive == value)
+				{
+					return;
+				}
+
 				this.isActive = value;
 
 				// Activating pulls in every dependency, and deactivating drops everything derived

@@ -25,6 +25,12 @@ namespace COIClient.Tests
 			alpha.IsActive = false;
 			Assert.False(gamma.IsActive || delta.IsActive || alpha.IsRoot);
 			Assert.True(beta.IsActive);
+
+			alpha.AddDependencies(new MergeKey { gamma });
+			alpha.IsActive = true;
+			Assert.True(gamma.IsActive);
+			gamma.IsActive = false;
+			Assert.False(alpha.IsActive);
 		}
 
 		[Fact]
