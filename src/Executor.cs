@@ -60,10 +60,13 @@ namespace COIClient {
 		/// <returns>Exit code of the process</returns>
 		public int Execute() {
 			Start();
-			// Output is read line by line only when a listener exists, and before WaitForExit.
-			if(output_line_read_ != null) {
+			// Redirected output is read line by line before WaitForExit, handed on to a listener
+			// if one exists, so a full pipe never blocks the process.
+			if(StartInfo.RedirectStandardError)
+				BeginErrorReadLine();
+			if(StartInfo.RedirectStandardOutput) {
 				while(!StandardOutput.EndOfStream)
-					output_line_read_(StandardOutput.ReadLine());
+					OnOutputLineRead(StandardOutput.ReadLine());
 			}
 			WaitForExit();
 			return ExitCode;

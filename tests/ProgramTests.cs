@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Xml.Serialization;
 using Xunit;
 
@@ -66,6 +67,7 @@ namespace COIClient.Tests
 			Assert.Equal(0, executor.Execute());
 			Assert.Equal(new[] { "0", "1" }, lines);
 			Assert.NotEqual(0, Repo.Hg(Repo.Shared.Value, "log -r 99"));
+			Assert.True(Task.Run(() => Repo.Hg(Repo.Shared.Value, "help config")).Wait(60000));
 		}
 
 		[Fact]
