@@ -122,19 +122,17 @@ namespace COIClient
 
 			if(this.addonsByAuthor.ContainsKey(addon.Author))
 			{
-				var sub = this.addonsByAuthor[addon.Author];
+				var addonsByName = this.addonsByAuthor[addon.Author];
 
-				if(sub.ContainsKey(addon.Name))
+				if(addonsByName.ContainsKey(addon.Name))
 				{
-					var subSub = sub[addon.Name];
-
 					// A repeated version under the same author and name replaces the earlier entry
 					// here.
-					subSub[addon.Version] = addon;
+					addonsByName[addon.Name][addon.Version] = addon;
 				}
 				else
 				{
-					sub.Add(addon.Name, new Dictionary<string, Addon>{{addon.Version, addon}});
+					addonsByName.Add(addon.Name, new Dictionary<string, Addon>{{addon.Version, addon}});
 				}
 			}
 			else
@@ -185,14 +183,14 @@ namespace COIClient
 				return null;
 			}
 
-			var authors = this.addonsByAuthor[author];
+			var authorAddons = this.addonsByAuthor[author];
 
-			if (!authors.ContainsKey(addon))
+			if (!authorAddons.ContainsKey(addon))
 			{
 				return null;
 			}
 
-			return authors[addon].Keys;
+			return authorAddons[addon].Keys;
 		}
 
 		public Revision[] RevisionChilds(Revision revision)

@@ -51,8 +51,8 @@ namespace COIClient
                         if (revision.Addon != null)
                             Addons.Add(revision.Addon);
                         else
-                            foreach (Addon addon2 in revision.Addons)
-                                Addons.Add(addon2);
+                            foreach (Addon parentAddon in revision.Addons)
+                                Addons.Add(parentAddon);
                     }
                     else
                         IsAddonMerge = false;
