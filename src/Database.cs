@@ -71,43 +71,43 @@ namespace COIClient
 			}
 		}
 
-		public Revision this[int value]
+		public Revision this[int index]
 		{
 			get
 			{
 				// Indexes past the end return null, but a negative index still throws.
-				if(value < this.localRevisions.Count)
+				if(index < this.localRevisions.Count)
 				{
-					return this.localRevisions[value];
+					return this.localRevisions[index];
 				}
 
 				return null;
 			}
 		}
 
-		public Addon this[AddonKey value]
+		public Addon this[AddonKey key]
 		{
 			get
 			{
-				if (!this.addonsByKey.ContainsKey(value))
+				if (!this.addonsByKey.ContainsKey(key))
 				{
 					return null;
 				}
 				
-				return this.addonsByKey[value];
+				return this.addonsByKey[key];
 			}
 		}
 
-		public List<Revision> this[MergeKey value]
+		public List<Revision> this[MergeKey key]
 		{
 			get
 			{
-				if (!this.localMergesByList.ContainsKey(value))
+				if (!this.localMergesByList.ContainsKey(key))
 				{
 					return null;
 				}
 
-				return this.localMergesByList[value];
+				return this.localMergesByList[key];
 			}
 		}
 
