@@ -88,7 +88,7 @@ namespace COIClient
             // 
             revComboBox.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             revComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
-            revComboBox.Font = new Font("Arial monospaced for SAP", 8.5F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            revComboBox.Font = new Font("Arial monospaced for SAP", 8.5F, FontStyle.Regular, GraphicsUnit.Point, 0);
             revComboBox.FormattingEnabled = true;
             revComboBox.Location = new Point(84, 11);
             revComboBox.Name = "revComboBox";
@@ -137,9 +137,7 @@ namespace COIClient
             // 
             // DerivedGroupBox
             // 
-            DerivedGroupBox.Anchor = ((AnchorStyles)(((AnchorStyles.Top | AnchorStyles.Bottom)
-                        | AnchorStyles.Left)
-                        | AnchorStyles.Right));
+            DerivedGroupBox.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             DerivedGroupBox.Controls.Add(derivedTree);
             DerivedGroupBox.Location = new Point(12, 37);
             DerivedGroupBox.Name = "DerivedGroupBox";
